@@ -1,0 +1,6 @@
+using DalsaVo.ComSer;
+using System.Runtime.CompilerServices;
+
+namespace DalsaVo.ComSer
+{
+}

@@ -1,0 +1,10 @@
+namespace DalsaVo.Log
+{
+    public class FileLogFactory : ILogFactory
+    {
+        public ILogger CreateLogger()
+        {
+            return FileLogger.Instance;
+        }
+    }
+}
