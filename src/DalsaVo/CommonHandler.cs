@@ -26,11 +26,10 @@ namespace DalsaVo
     }
 
     /// <summary>
-    /// Reflected CRC16 with a start value of 0xFFFF and no final XOR. The default poly is 0x0001,
-    /// so callers wanting a standard checksum must pass one, for example 0xA001 for Modbus. The
-    /// result is high byte first.
+    /// Reflected CRC16 with a start value of 0xFFFF and no final XOR. The default poly 0xA001 makes
+    /// it CRC-16/MODBUS. The result is high byte first.
     /// </summary>
-    public static byte[] CRC16(byte[] data, int start, int lenght, ushort poly = 0x0001)
+    public static byte[] CRC16(byte[] data, int start, int lenght, ushort poly = 0xA001)
     {
         // Clamps the length to the bytes after start; an empty or negative range returns two zero
         // bytes.
@@ -170,11 +169,11 @@ namespace DalsaVo
     /// <returns></returns>
     public static DateTime readDateTime(byte[] data, int startIndex=0)  //读取数据库中的时间指令，6位格式，它的一位相当于1位的16进制数转换的十进制数
     {
-        // Each byte holds two date digits in BCD form, e.g. 0x13 0x11 0x30 reads as 13-11-30.
+        // Each byte holds two date digits in BCD form, e.g. 0x13 0x11 0x30 reads as 2013-11-30.
         if (data.Length >= startIndex + 6)
         {
 
-            string ss = string.Format("{0}-{1}-{2} {3}:{4}:{5}",
+            string ss = string.Format("20{0}{1}{2}{3}{4}{5}",
                 data[startIndex].ToString("X").PadLeft(2, '0'),
                 data[startIndex + 1].ToString("X").PadLeft(2, '0'),
                 data[startIndex + 2].ToString("X").PadLeft(2, '0'),
@@ -183,8 +182,7 @@ namespace DalsaVo
                 data[startIndex + 5].ToString("X").PadLeft(2, '0'));
             try
             {
-                // ss contains "-", " " and ":" but standerTime has none, so this parse never
-                // matches and the method returns DateTime.MinValue.
+                // The year byte is an offset from 2000, as setDateTime writes it.
                 return DateTime.ParseExact(ss, standerTime, CultureInfo.InvariantCulture);
             }
             catch
@@ -204,8 +202,7 @@ namespace DalsaVo
     /// <returns></returns>
     public static uint ByteArrayToUIntTo(byte[] data, int startIndex)
     {
-        // Needs at least five bytes in total even though only four are read.
-        if (data != null && data.Length > 4 && startIndex <= data.Length - 4)
+        if (data != null && data.Length > 3 && startIndex <= data.Length - 4)
         {
             uint ss = (uint)((data[startIndex] << 24) + (data[startIndex + 1] << 16) + (data[startIndex + 2] << 8) + (data[startIndex + 3]));
             // All 0xFF marks an empty field and maps to 0.
@@ -249,8 +246,7 @@ namespace DalsaVo
         {
             //第1位 向十进制转换，最大为F转换成4位为15*16*16*16，然后加其它3位，最大为156 8710 4000，最接近40位二进制1111 1111 1111，15次方*8次方=30次方=40位二进制，其余10位二进制正好为14次方
             long ss = (long)((data[startIndex] * (long)((long)0x100000000)) + ((long)data[startIndex + 1] << 24) + (data[startIndex + 2] << 16) + (data[startIndex + 3] << 8) + data[startIndex + 4]);
-            // The empty-field check skips the second byte.
-            if (data[startIndex] == 0xFF && data[startIndex + 2] == 0XFF && data[startIndex + 3] == 0XFF && data[startIndex + 4] == 0XFF)
+            if (data[startIndex] == 0xFF && data[startIndex + 1] == 0XFF && data[startIndex + 2] == 0XFF && data[startIndex + 3] == 0XFF && data[startIndex + 4] == 0XFF)
                 return 0;
             else
                 return ss;

@@ -78,7 +78,7 @@ public partial class PinYinConverter
         if (ch < '一' || ch > '\u9fa5')
             return ch.ToString();
 
-        var bytes = Encoding.GetEncoding("ENCODING_NAME").GetBytes(ch.ToString());
+        var bytes = Encoding.GetEncoding("GB2312").GetBytes(ch.ToString());
         // Treats the two encoded bytes as one signed 16-bit code, e.g. bytes 176 and 161 give
         // 176*256+161-65536 = -20319; bytes[1] requires the encoding to produce at least two
         // bytes.

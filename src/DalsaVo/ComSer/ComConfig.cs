@@ -1,5 +1,4 @@
 using System.IO.Ports;
-using DalsaVo.Exception;
 using DalsaVo.Log;
 
 namespace DalsaVo.ComSer

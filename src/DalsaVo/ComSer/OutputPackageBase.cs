@@ -40,7 +40,7 @@ namespace DalsaVo.ComSer
         {
             // Reads four bytes big-endian: 00 00 01 02 gives 258. Out-of-range input and FF FF FF
             // FF both return 0, so 0 cannot tell them apart.
-            if (data != null && data.Length > 4 && startIndex <= data.Length - 4)
+            if (data != null && data.Length > 3 && startIndex <= data.Length - 4)
             {
                 UInt32 index = ((UInt32)data[startIndex] << 24) + ((UInt32)data[startIndex + 1] << 16) + ((UInt32)data[startIndex + 2] << 8) + data[startIndex + 3];
                 if (index == 0xffffffff)

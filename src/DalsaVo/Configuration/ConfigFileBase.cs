@@ -16,6 +16,11 @@ namespace DalsaVo.Configuration
     public partial class ConfigFileBase
     {
         /// <summary>
+        /// 基本信息所在的节
+        /// </summary>
+        protected const string default_section = "base";
+
+        /// <summary>
         /// 软件名
         /// </summary>
         private string _softName;

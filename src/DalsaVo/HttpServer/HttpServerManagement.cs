@@ -1,4 +1,4 @@
-using Dalsavo.Log;
+using DalsaVo.Log;
 using DalsaVo.Network;
 using DalsaVo.Text;
 using System;

@@ -1,4 +1,4 @@
-using DalsaVo.Attribute;
+using DalsaVo.Attributes;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -1,4 +1,4 @@
-using Dalsavo.Log;
+using DalsaVo.Log;
 
 namespace DalsaVo.Network
 {

@@ -1,4 +1,4 @@
-using Dalsavo.Log;
+using DalsaVo.Log;
 using System;
 using System.Collections.Generic;
 using System.IO;

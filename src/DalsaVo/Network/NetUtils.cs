@@ -1,5 +1,4 @@
-using Dalsavo.Log;
-using DalsaVo.Ajax;
+using DalsaVo.Log;
 using DalsaVo.Text;
 using System.Net.Sockets;
 

@@ -77,7 +77,7 @@ namespace DalsaVo.Text
         /// </summary>
         /// <param name="str"></param>
         /// <returns></returns>
-        public static bool checkNumericOnly(string str)
+        public static bool checkNumericOnly(this string str)
         {
             if (string.IsNullOrEmpty(str)) return false;
             return Regex.IsMatch(str.Trim(), "^[0-9]{1,}$");

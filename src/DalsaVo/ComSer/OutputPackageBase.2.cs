@@ -1,6 +1,0 @@
-using DalsaVo.ComSer;
-using System.Runtime.CompilerServices;
-
-namespace DalsaVo.ComSer
-{
-}
