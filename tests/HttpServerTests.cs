@@ -76,6 +76,7 @@ namespace DalsaVo.Tests
             Assert.Equal("GET,POST,OPTIONS", response.Headers["Access-Control-Allow-Methods"]);
             Assert.Equal("{\"k\":\"v1\",\"body\":\"\"}", read(response));
             Assert.Equal("{\"k\":\"v2\",\"body\":\"data\"}", read(send(url + "device/echo?k=v2", "data")));
+            Assert.Equal("{\"k\":\"中国\",\"body\":\"\"}", read(send(url + "echo?k=%E4%B8%AD%E5%9B%BD")));
 
             response = send(url + "unknown");
             Assert.Equal(HttpStatusCode.NotFound, response.StatusCode);

@@ -129,7 +129,7 @@ namespace DalsaVo.HttpServer
                     {
                         rawurl = rawurl.Substring(0, rawurl.IndexOf("?"));
 
-                        RegexPlus.getKeyValueFromText(context.Request.RawUrl.Substring(context.Request.RawUrl.IndexOf("?") + 1), urlParam);
+                        RegexPlus.getKeyValueFromText(Uri.UnescapeDataString(context.Request.RawUrl.Substring(context.Request.RawUrl.IndexOf("?") + 1)), urlParam);
                     }
 
                     //获取URL路由回调
