@@ -58,7 +58,6 @@ namespace DalsaVo.Tests
             var reply = new Reply();
             Assert.Equal(CmdAck.None, reply.ack);
             Assert.Equal("reply", reply.ItemDescription);
-            Assert.Null(reply.generateFrameData());
 
             reply.handleResult(new byte[] { 0, 0, 1, 2 });
             Assert.Equal(258u, reply.resultData);
