@@ -85,7 +85,7 @@ namespace DalsaVo.Tests
             Assert.Equal(value.ToString(), CommonHandler.DateTimeToLongString(time));
             Assert.Equal(time, CommonHandler.longXToDateTime(value));
             Assert.Equal(time, CommonHandler.longToDateTime(20131130103622L));
-            Assert.True((DateTime.Now - CommonHandler.longXToDateTime(0x123)).TotalMinutes < 1);
+            Assert.Equal(DateTime.MinValue, CommonHandler.longXToDateTime(0x123));
         }
 
         [Fact]

@@ -83,10 +83,10 @@ namespace DalsaVo.Tests
             Assert.Equal("Resource was not found", read(response));
 
             server.stopListen();
-            var stopped = Assert.Throws<WebException>(() => read(send(url + "echo?k=v3")));
-            Assert.Equal(WebExceptionStatus.Timeout, stopped.Status);
+            Assert.Equal("", read(send(url + "echo?k=v3")));
             server.startListen();
             Assert.Equal("{\"k\":\"v4\",\"body\":\"\"}", read(send(url + "echo?k=v4")));
+            Assert.Equal("{\"k\":\"v5\",\"body\":\"\"}", read(send(url + "echo?k=v0&k=v5")));
         }
 
         [Fact]

@@ -45,6 +45,7 @@ namespace DalsaVo
                         rk.DeleteValue(name);
                 }
 
+                rk.Close();
                 // Returns true whenever no exception occurs, including when nothing needed
                 // changing.
                 return true;
@@ -70,21 +71,22 @@ namespace DalsaVo
                     string name = Path.GetFileName(Assembly.GetEntryAssembly().GetName().Name);
                     string url = AppDomain.CurrentDomain.BaseDirectory.ToLower() + name + ".exe";
 
-                    //开机自启动路径下  
-                    RegistryKey rk = Registry.LocalMachine.OpenSubKey(path, true);
-
-                    //判断是否存在自启动键值
-                    if (rk == null)
-                        return _result;
-
-
-                    foreach (string valueName in rk.GetValueNames())
+                    //开机自启动路径下，只读打开，无管理员权限也能读取
+                    using (RegistryKey rk = Registry.LocalMachine.OpenSubKey(path))
                     {
-                        // Counts as set only when both the name and the stored path match exactly,
-                        // so an entry pointing at another install location reads as not set.
-                        if (valueName == name && rk.GetValue(name).ToString() == url)
+                        //判断是否存在自启动键值
+                        if (rk == null)
+                            return _result;
+
+
+                        foreach (string valueName in rk.GetValueNames())
                         {
-                            return true;
+                            // Counts as set only when both the name and the stored path match exactly,
+                            // so an entry pointing at another install location reads as not set.
+                            if (valueName == name && rk.GetValue(name).ToString() == url)
+                            {
+                                return true;
+                            }
                         }
                     }
                 }

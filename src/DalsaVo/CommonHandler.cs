@@ -137,8 +137,8 @@ namespace DalsaVo
         }
         catch
         {
-            // An unparseable value gives the current time, not an error.
-            return DateTime.Now;
+            // An unparseable value gives DateTime.MinValue, as readDateTime does.
+            return DateTime.MinValue;
         }
     }
     public static DateTime longToDateTime(long data)    //到168年后失效，保证到2030年可用，之后请用其它的方式

@@ -19,8 +19,9 @@ namespace DalsaVo
             if (!String.IsNullOrWhiteSpace(isbnSoure))
             {
                 string isbn10 = isbnSoure.Replace("-", "");
-                // Input containing other characters is returned unchanged, hyphens included.
-                if (!isbn10.checkNumericOnly()) return isbnSoure;
+                // Input containing other characters is returned unchanged, hyphens included; an
+                // ISBN-10 check digit may be X, as it is recomputed below.
+                if (!(isbn10.Length == 10 ? isbn10.Remove(9) : isbn10).checkNumericOnly()) return isbnSoure;
                 if (isbn10.Length == 13)
                 {
                     // A 13-digit value is returned without its check digit being verified.

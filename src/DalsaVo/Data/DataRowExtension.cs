@@ -27,7 +27,7 @@ namespace DalsaVo.Data
         }
         public static byte[] bytesVlaue(this DataRow row, string columnName)
         {
-            if (row[columnName] != null && !row.IsEmpty(columnName))
+            if (!row.IsEmpty(columnName) && row[columnName] != null)
             {
                 return (byte[])row[columnName];
             }

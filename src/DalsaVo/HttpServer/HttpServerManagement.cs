@@ -106,6 +106,11 @@ namespace DalsaVo.HttpServer
             if (!isListening)
             {
                 Logger.Debug("服务器并未监听状态，忽略请求");
+                try
+                {
+                    ((HttpListenerContext)obj).Response.Close();
+                }
+                catch { }
                 return;
             }
             var context = (HttpListenerContext)obj;

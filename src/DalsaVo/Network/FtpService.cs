@@ -82,8 +82,10 @@ namespace DalsaVo.Network
         {
             try
             {
-                WebClient client = new WebClient();
-                return client.DownloadString(to_uri);
+                using (WebClient client = new WebClient())
+                {
+                    return client.DownloadString(to_uri);
+                }
             }
             catch (Exception ex)
             {

@@ -24,7 +24,7 @@ namespace DalsaVo.Text
         public static bool isHex(string str)
         {
             if (!string.IsNullOrWhiteSpace(str))
-                return Regex.IsMatch(str, @"^[0-9,a-f,A-F]+$");
+                return Regex.IsMatch(str, @"^[0-9a-fA-F]+$");
             return false;
         }
 
@@ -36,7 +36,7 @@ namespace DalsaVo.Text
         public static bool hasHex(string str)
         {
             if (!string.IsNullOrWhiteSpace(str))
-                return Regex.IsMatch(str, @"[0-9,a-f,A-F]+");
+                return Regex.IsMatch(str, @"[0-9a-fA-F]+");
             return false;
         }
 
@@ -69,7 +69,7 @@ namespace DalsaVo.Text
         public static bool checkHexLetterOnly(string str)
         {
             if (string.IsNullOrEmpty(str)) return true;
-            return Regex.IsMatch(str.Trim(), @"^[0-9,a-f,A-F]{1,}$");
+            return Regex.IsMatch(str.Trim(), @"^[0-9a-fA-F]{1,}$");
         }
 
         /// <summary>
@@ -171,7 +171,7 @@ namespace DalsaVo.Text
             MatchCollection ms = reg.Matches(text);
             foreach (Match m in ms)
             {
-                dicList.Add(m.Groups["key"].Value.Trim(), m.Groups["value"].Value.Trim(new char[] { '\'' }).Trim());
+                dicList[m.Groups["key"].Value.Trim()] = m.Groups["value"].Value.Trim(new char[] { '\'' }).Trim();
             }
         }
 
@@ -193,7 +193,7 @@ namespace DalsaVo.Text
                         int pos = s.IndexOf('=');
                         if (pos > 0)
                         {
-                            dicList.Add(s.Substring(0, pos), s.Substring(pos + 1));
+                            dicList[s.Substring(0, pos)] = s.Substring(pos + 1);
                         }
                     }
                 }
@@ -353,7 +353,7 @@ namespace DalsaVo.Text
 
         public static bool sqlInject(string sql)
         {
-	        return Regex.IsMatch(sql.ToLower(),@"\b(select|update|into|delete|from|'|--|insert|exec|xp_cmdshell|like|and|execute)\b");
+	        return Regex.IsMatch(sql.ToLower(),@"\b(select|update|into|delete|from|insert|exec|xp_cmdshell|like|and|execute)\b|'|--");
         }
     }
 }
