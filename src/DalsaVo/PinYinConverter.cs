@@ -1,7 +1,6 @@
 using System;
 using System.Linq;
 using System.Text;
-using System.Runtime.CompilerServices;
 using Microsoft.International.Converters.PinYinConverter;
 
 namespace DalsaVo;
@@ -24,7 +23,6 @@ public partial class PinYinConverter
     /// </summary>
     /// <param name="ch"></param>
     /// <returns></returns>
-    [MethodImpl(MethodImplOptions.NoInlining)]
     public static string GetFirst(char ch)
     {
         var text = Get(ch);
@@ -40,7 +38,6 @@ public partial class PinYinConverter
     /// </summary>
     /// <param name="str"></param>
     /// <returns></returns>
-    [MethodImpl(MethodImplOptions.NoInlining)]
     public static string GetFirst(string str)
     {
         if (string.IsNullOrEmpty(str))
@@ -60,7 +57,6 @@ public partial class PinYinConverter
     /// </summary>
     /// <param name="ch"></param>
     /// <returns></returns>
-    [MethodImpl(MethodImplOptions.NoInlining)]
     public static string Get(char ch)
     {
         //如果字符已自定义,直接返回拼音
@@ -131,7 +127,6 @@ public partial class PinYinConverter
     /// </summary>
     /// <param name="str"></param>
     /// <returns></returns>
-    [MethodImpl(MethodImplOptions.NoInlining)]
     public static string Get(string str)
     {
         if (string.IsNullOrEmpty(str))
@@ -150,7 +145,6 @@ public partial class PinYinConverter
     /// </summary>
     /// <param name="str"></param>
     /// <returns></returns>
-    [MethodImpl(MethodImplOptions.NoInlining)]
     public static string removeOtherStr(string str)
     {
         if (string.IsNullOrEmpty(str))

@@ -1,12 +1,10 @@
 using System;
 using System.Text;
-using System.Runtime.CompilerServices;
 
 namespace NewAccessSetting
 {
     class DataFillBytes
     {
-        [MethodImplAttribute(MethodImplOptions.NoInlining)]
         public static void fillUShort(byte[] res, ushort data, int start)
         {
             // Bytes come out in the host's order from BitConverter, usually little-endian. The
@@ -16,7 +14,6 @@ namespace NewAccessSetting
             res[start + 1] = temp[1];
         }
 
-        [MethodImplAttribute(MethodImplOptions.NoInlining)]
         public static void fillUInt(byte[] res, uint data, int start)
         {
             byte[] temp = BitConverter.GetBytes(data);
@@ -26,7 +23,6 @@ namespace NewAccessSetting
             res[start + 3] = temp[3];
         }
 
-        [MethodImplAttribute(MethodImplOptions.NoInlining)]
         public static void fillDateTime(byte[] res, DateTime date, int start)
         {
             // Each two-digit field is written as BCD: 2023 gives "23", read as hex 0x23. Years

@@ -1,6 +1,5 @@
 using System;
 using System.Text;
-using System.Runtime.CompilerServices;
 
 namespace NewAccessSetting
 {
@@ -10,62 +9,20 @@ namespace NewAccessSetting
     /// </summary>
     public class DevInfo
     {
-        public PackageHeader header {
-            [MethodImplAttribute(MethodImplOptions.NoInlining)]
-            get;
-            [MethodImplAttribute(MethodImplOptions.NoInlining)]
-            set;
-        }
-        public uint devId {
-            [MethodImplAttribute(MethodImplOptions.NoInlining)]
-            get;
-            [MethodImplAttribute(MethodImplOptions.NoInlining)]
-            set;
-        }
-        public Byte[] headerBytes {
-            [MethodImplAttribute(MethodImplOptions.NoInlining)]
-            get;
-            [MethodImplAttribute(MethodImplOptions.NoInlining)]
-            set;
-        }
-        public bool autoIp {
-            [MethodImplAttribute(MethodImplOptions.NoInlining)]
-            get;
-            [MethodImplAttribute(MethodImplOptions.NoInlining)]
-            set;
-        }
-        public string ip {
-            [MethodImplAttribute(MethodImplOptions.NoInlining)]
-            get;
-            [MethodImplAttribute(MethodImplOptions.NoInlining)]
-            set;
-        }
-        public string netmask {
-            [MethodImplAttribute(MethodImplOptions.NoInlining)]
-            get;
-            [MethodImplAttribute(MethodImplOptions.NoInlining)]
-            set;
-        }
-        public string gateway {
-            [MethodImplAttribute(MethodImplOptions.NoInlining)]
-            get;
-            [MethodImplAttribute(MethodImplOptions.NoInlining)]
-            set;
-        }
-        public UInt16 port {
-            [MethodImplAttribute(MethodImplOptions.NoInlining)]
-            get;
-            [MethodImplAttribute(MethodImplOptions.NoInlining)]
-            set;
-        }
+        public PackageHeader header { get; set; }
+        public uint devId { get; set; }
+        public Byte[] headerBytes { get; set; }
+        public bool autoIp { get; set; }
+        public string ip { get; set; }
+        public string netmask { get; set; }
+        public string gateway { get; set; }
+        public UInt16 port { get; set; }
 
-        [MethodImplAttribute(MethodImplOptions.NoInlining)]
         private string toIp(byte[] data, int start)
         {
             return string.Format("{0}.{1}.{2}.{3}",data[start],data[start+1],data[start+2],data[start+3]);
         }
 
-        [MethodImplAttribute(MethodImplOptions.NoInlining)]
         private byte[] toIpBytes(string ip)
         {
             byte[] result = new byte[4];
@@ -80,7 +37,6 @@ namespace NewAccessSetting
             return result;
         }
 
-        [MethodImplAttribute(MethodImplOptions.NoInlining)]
         public void parseInfo(byte[] data)
         {
             // Only 1 means automatic; any other value is read as a fixed address. The data must
@@ -92,7 +48,6 @@ namespace NewAccessSetting
             port = BitConverter.ToUInt16(data, 13);
         }
 
-        [MethodImplAttribute(MethodImplOptions.NoInlining)]
         public byte[] getDataBytes()
         {
             //size固定为15
@@ -112,7 +67,6 @@ namespace NewAccessSetting
             return result;
         }
 
-        [MethodImplAttribute(MethodImplOptions.NoInlining)]
         public override bool Equals(object obj)
         {
             DevInfo other = obj as DevInfo;

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Runtime.CompilerServices;
 using System.ComponentModel;
 
 namespace DalsaVo.Collects
@@ -14,14 +13,12 @@ namespace DalsaVo.Collects
         private PropertyDescriptor property;
         private ListSortDirection direction;
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public ObjectPropertyCompare(PropertyDescriptor property, ListSortDirection direction)
         {
             this.property = property;
             this.direction = direction;
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public int Compare(T x, T y)
         {
             Object xValue = x.GetType().GetProperty(property.Name).GetValue(x, null);

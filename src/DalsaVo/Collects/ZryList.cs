@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using System.Runtime.CompilerServices;
 namespace DalsaVo.Collects
 {
     /// <summary>
@@ -8,9 +7,8 @@ namespace DalsaVo.Collects
     /// </summary>
     public class ZryList<T> : List<T>
     {
-        public System.Action<bool, T> ChangeAction { [MethodImpl(MethodImplOptions.NoInlining)] get; [MethodImpl(MethodImplOptions.NoInlining)] set; }
+        public System.Action<bool, T> ChangeAction { get; set; }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         new public void Add(T t)
         {
             base.Add(t);
@@ -21,7 +19,6 @@ namespace DalsaVo.Collects
             }
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         new public void Remove(T t)
         {
             base.Remove(t);

@@ -1,5 +1,4 @@
 using System;
-using System.Runtime.CompilerServices;
 using System.Threading;
 using System.IO.Ports;
 using DalsaVo.ComSer;
@@ -25,9 +24,7 @@ namespace DalsaVo.ComSer
         private bool _isBusy;
         public bool IsBusy
         {
-            [MethodImpl(MethodImplOptions.NoInlining)]
             get { return _isBusy; }
-            [MethodImpl(MethodImplOptions.NoInlining)]
             private set { _isBusy = value; }
         }
 
@@ -41,7 +38,6 @@ namespace DalsaVo.ComSer
         /// while open. StopBits is always One, whatever the config holds. The new settings take
         /// effect on the next open.
         /// </summary>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public virtual void init(ComConfig config)
         {
             this.config = config;
@@ -61,7 +57,6 @@ namespace DalsaVo.ComSer
         /// 托管数据接收器
         /// </summary>
         /// <param name="sp"></param>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public virtual void handleDataReceive(SerialPort sp)
         {
             // Bytes left over from the previous event go in front of the new bytes. Example with
@@ -119,7 +114,6 @@ namespace DalsaVo.ComSer
             }
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         void serPort_DataReceived(object sender, SerialDataReceivedEventArgs e)
         {
             // DataReceived is raised on a secondary thread, so exceptions are logged here rather
@@ -141,9 +135,8 @@ namespace DalsaVo.ComSer
 
         }
 
-        public bool IsOpen { [MethodImpl(MethodImplOptions.NoInlining)] get { return serPort.IsOpen; } }
+        public bool IsOpen { get { return serPort.IsOpen; } }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         protected void open()
         {
 
@@ -159,7 +152,6 @@ namespace DalsaVo.ComSer
             }
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public virtual void Start()
         {
             // Reopening applies any settings from init.
@@ -176,13 +168,11 @@ namespace DalsaVo.ComSer
                 serPort.DataReceived += new SerialDataReceivedEventHandler(serPort_DataReceived);
             }
         }
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public virtual void Stop()
         {
             // Only detaches the handler. The port stays open.
             serPort.DataReceived -= new SerialDataReceivedEventHandler(serPort_DataReceived);
         }
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public virtual void SendReuqest(OutputPackageBase package)
         {
             if (package != null)
@@ -225,7 +215,6 @@ namespace DalsaVo.ComSer
             }
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public void Dispose()
         {
             if (serPort != null)

@@ -1,5 +1,4 @@
 using System;
-using System.Runtime.CompilerServices;
 
 namespace DalsaVo.ComSer
 {
@@ -13,29 +12,28 @@ namespace DalsaVo.ComSer
 
         public abstract string RequestName { get; }
 
-        protected string RequestDescription { [MethodImpl(MethodImplOptions.NoInlining)]get { return _RequestDescription; } [MethodImpl(MethodImplOptions.NoInlining)]set { _RequestDescription = value; } }
+        protected string RequestDescription { get { return _RequestDescription; } set { _RequestDescription = value; } }
 
         /// <summary>
         /// Falls back to RequestName when no description is set.
         /// </summary>
-        public string ItemDescription { [MethodImpl(MethodImplOptions.NoInlining)] get { if (!string.IsNullOrWhiteSpace(RequestDescription)) return RequestDescription; else return RequestName; } }
+        public string ItemDescription { get { if (!string.IsNullOrWhiteSpace(RequestDescription)) return RequestDescription; else return RequestName; } }
 
         private byte _packageType;
 
-        public byte PackageType { [MethodImpl(MethodImplOptions.NoInlining)]get { return _packageType; } [MethodImpl(MethodImplOptions.NoInlining)]protected set { _packageType = value; } }
+        public byte PackageType { get { return _packageType; } protected set { _packageType = value; } }
 
         private byte[] _packageData;
 
-        public byte[] PackageData { [MethodImpl(MethodImplOptions.NoInlining)] get { return _packageData; } [MethodImpl(MethodImplOptions.NoInlining)]protected set { _packageData = value; } }
+        public byte[] PackageData { get { return _packageData; } protected set { _packageData = value; } }
 
         /// <summary>
         /// Milliseconds ComInstance waits for the reply.
         /// </summary>
-        public virtual int packageTimeout { [MethodImpl(MethodImplOptions.NoInlining)] get { return 3000; } }
+        public virtual int packageTimeout { get { return 3000; } }
 
-        protected bool havePackageData { [MethodImpl(MethodImplOptions.NoInlining)]get { if (this.PackageData != null && this.PackageData.Length > 0) return true; return false; } }
+        protected bool havePackageData { get { if (this.PackageData != null && this.PackageData.Length > 0) return true; return false; } }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         protected uint ByteArrayToUIntTo(byte[] data, int startIndex)
         {
             // Reads four bytes big-endian: 00 00 01 02 gives 258. Out-of-range input and FF FF FF
@@ -51,14 +49,12 @@ namespace DalsaVo.ComSer
                 return 0;
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public virtual byte[] generateFrameData()
         {
             // A null frame is not written, but the sender still waits out the timeout.
             return null;
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         protected byte checkSum(byte[] data)
         {
             // Adds every byte except the last, wrapping at 256: F0 20 05 gives 0x10.
@@ -69,20 +65,18 @@ namespace DalsaVo.ComSer
             }
             return sum;
         }
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public virtual void handleResult(byte[] data)
         {
 
         }
-        [MethodImpl(MethodImplOptions.NoInlining)]
         protected virtual void doHandleResut(byte[] data)
         {
 
         }
 
-        public CmdAck ack { [MethodImpl(MethodImplOptions.NoInlining)] get; [MethodImpl(MethodImplOptions.NoInlining)] protected set; }
+        public CmdAck ack { get; protected set; }
 
-        public object resultData { [MethodImpl(MethodImplOptions.NoInlining)] get; [MethodImpl(MethodImplOptions.NoInlining)] protected set; }
+        public object resultData { get; protected set; }
     }
 
     public abstract class ResponsePackage

@@ -1,5 +1,4 @@
 using System;
-using System.Runtime.CompilerServices;
 namespace Microsoft.International.Converters.PinYinConverter
 {
 	//============================================================
@@ -9,13 +8,11 @@ namespace Microsoft.International.Converters.PinYinConverter
 	{
 		private char ExpectedChar;
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		internal CharUnitPredicate(char ch)
 		{
 			ExpectedChar = ch;
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		internal bool Match(CharUnit charUnit)
 		{
 			// Exact char comparison, with no case or culture folding.

@@ -1,5 +1,4 @@
 using System;
-using System.Runtime.CompilerServices;
 namespace Microsoft.International.Converters.PinYinConverter
 {
 	//============================================================
@@ -13,7 +12,6 @@ namespace Microsoft.International.Converters.PinYinConverter
 		//============================================================
 		// Deserializing
 		//============================================================
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		internal static HomophoneUnit Deserialize(System.IO.BinaryReader binaryReader)
 		{
 			HomophoneUnit newItem = new HomophoneUnit();
@@ -28,7 +26,6 @@ namespace Microsoft.International.Converters.PinYinConverter
 		//============================================================
 		// Serializing in compiling
 		//============================================================
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		internal void Serialize(System.IO.BinaryWriter binaryWriter)
 		{
 			// Unlike StrokeUnit, a zero count is still written as two bytes. Only the first Count

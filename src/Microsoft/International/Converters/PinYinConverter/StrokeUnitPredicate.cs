@@ -1,5 +1,4 @@
 using System;
-using System.Runtime.CompilerServices;
 namespace Microsoft.International.Converters.PinYinConverter
 {
 	//============================================================
@@ -9,13 +8,11 @@ namespace Microsoft.International.Converters.PinYinConverter
 	{
 		private int ExpectedStrokeNum;
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		internal StrokeUnitPredicate(int strokeNum)
 		{
 			ExpectedStrokeNum = strokeNum;
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		internal bool Match(StrokeUnit strokeUnit)
 		{
 			// Exact stroke count match.
@@ -35,7 +32,6 @@ namespace Microsoft.International.Converters.PinYinConverter
 		//============================================================
 		// Deserializing for reading: few object used to reduce the time for deserializing
 		//============================================================
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		internal static StrokeUnit Deserialize(System.IO.BinaryReader binaryReader)
 		{
 			// Record layout: one byte stroke number, Int16 count, then that many chars in the
@@ -52,7 +48,6 @@ namespace Microsoft.International.Converters.PinYinConverter
 		//============================================================
 		// Serializing in compiling
 		//============================================================
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		internal void Serialize(System.IO.BinaryWriter binaryWriter)
 		{
 			//skip no char case
