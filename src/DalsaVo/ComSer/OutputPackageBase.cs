@@ -78,9 +78,4 @@ namespace DalsaVo.ComSer
 
         public object resultData { get; protected set; }
     }
-
-    public abstract class ResponsePackage
-    {
-        public abstract void handleResult(byte[] res);
-    }
 }

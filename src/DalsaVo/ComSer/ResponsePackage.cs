@@ -1,5 +1,7 @@
-using System.Runtime.CompilerServices;
-
 namespace DalsaVo.ComSer
 {
+    public abstract class ResponsePackage
+    {
+        public abstract void handleResult(byte[] res);
+    }
 }
