@@ -60,12 +60,12 @@ public partial class PinYinConverter
     public static string Get(char ch)
     {
         //如果字符已自定义,直接返回拼音
-        var num = Array.IndexOf(CustomChinese, ch.ToString());
+        var customIndex = Array.IndexOf(CustomChinese, ch.ToString());
         // Custom entries win over every other rule, including the pass-through of ASCII and
         // Latin-1.
-        if (num != -1)
+        if (customIndex != -1)
         {
-            return CustomPinYin[num];
+            return CustomPinYin[customIndex];
         }
         if (ch <= 'ÿ')
             return ch.ToString();
@@ -90,10 +90,10 @@ public partial class PinYinConverter
         // empty string.
         if (secPosValue > -10247)
         {
-            var num2 = Array.IndexOf(otherChinese, ch.ToString());
-            if (num2 != -1)
+            var otherIndex = Array.IndexOf(otherChinese, ch.ToString());
+            if (otherIndex != -1)
             {
-                return otherPinYin[num2];
+                return otherPinYin[otherIndex];
             }
         }
         else
@@ -102,12 +102,12 @@ public partial class PinYinConverter
             // whose first entry is not above the code is the one that holds it.
             for (var i = 11; i >= 0; i--)
             {
-                var num3 = i * 33;
-                if (secPosValue >= pyValue[num3])
+                var groupStart = i * 33;
+                if (secPosValue >= pyValue[groupStart])
                 {
                     // Scans the group downward, so the match is the largest entry not above the
                     // code, and its pyName shares the same index.
-                    for (var j = num3 + 32; j >= num3; j--)
+                    for (var j = groupStart + 32; j >= groupStart; j--)
                     {
                         if (pyValue[j] <= secPosValue)
                         {

@@ -1,7 +1,6 @@
 using System;
 using System.Threading;
 using System.IO.Ports;
-using DalsaVo.ComSer;
 
 namespace DalsaVo.ComSer
 {
@@ -128,9 +127,9 @@ namespace DalsaVo.ComSer
 
                 }
             }
-            catch (Exception gex)
+            catch (Exception ex)
             {
-                Logger.Exception(gex.Message, gex);
+                Logger.Exception(ex.Message, ex);
             }
 
         }
@@ -146,9 +145,9 @@ namespace DalsaVo.ComSer
                 if (!IsOpen)
                     serPort.Open();
             }
-            catch (Exception gex)
+            catch (Exception ex)
             {
-                Logger.Exception("串口打开失败！", gex);
+                Logger.Exception("串口打开失败！", ex);
             }
         }
 
@@ -207,9 +206,9 @@ namespace DalsaVo.ComSer
                     { }
 
                 }
-                catch (Exception gex)
+                catch (Exception ex)
                 {
-                    Logger.Exception("通讯发送异常!", gex);
+                    Logger.Exception("通讯发送异常!", ex);
 
                 }
             }

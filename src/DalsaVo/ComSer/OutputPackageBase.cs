@@ -40,10 +40,10 @@ namespace DalsaVo.ComSer
             // FF both return 0, so 0 cannot tell them apart.
             if (data != null && data.Length > 3 && startIndex <= data.Length - 4)
             {
-                UInt32 index = ((UInt32)data[startIndex] << 24) + ((UInt32)data[startIndex + 1] << 16) + ((UInt32)data[startIndex + 2] << 8) + data[startIndex + 3];
-                if (index == 0xffffffff)
+                UInt32 value = ((UInt32)data[startIndex] << 24) + ((UInt32)data[startIndex + 1] << 16) + ((UInt32)data[startIndex + 2] << 8) + data[startIndex + 3];
+                if (value == 0xffffffff)
                     return 0;
-                return index;
+                return value;
             }
             else
                 return 0;

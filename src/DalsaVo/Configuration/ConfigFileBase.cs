@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Text;
 using DalsaVo.Log;
-using DalsaVo.Configuration;
 using System.Configuration;
 using System.IO;
 using System.Globalization;
@@ -481,9 +480,9 @@ namespace DalsaVo.Configuration
             // A missing file is never created here; the write simply reports false.
             if (System.IO.File.Exists(iniFilePath))
             {
-                long OpStation = WritePrivateProfileString(Section, Key, Value, iniFilePath);
+                long written = WritePrivateProfileString(Section, Key, Value, iniFilePath);
                 // A zero return from WritePrivateProfileString means the write failed.
-                if (OpStation == 0)
+                if (written == 0)
                 {
                     return false;
                 }

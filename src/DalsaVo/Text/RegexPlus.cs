@@ -137,8 +137,8 @@ namespace DalsaVo.Text
         {
             if (string.IsNullOrEmpty(desStr)) throw new ArgumentException("参数不能为空");
             Regex reg = new Regex(string.Format("{0}", desStr), RegexOptions.IgnoreCase | RegexOptions.Multiline | RegexOptions.Singleline);
-            string stint = reg.Match(srcStr).Value.Trim();
-            return stint;
+            string number = reg.Match(srcStr).Value.Trim();
+            return number;
         }
 
         public static List<string> getRegexParms(string srcStr)
@@ -301,11 +301,11 @@ namespace DalsaVo.Text
             if (!string.IsNullOrWhiteSpace(text))
             {
                 Regex reg = new Regex(@"(\+|-)?[0-9]+\.?[0-9]{0,2}", RegexOptions.IgnoreCase | RegexOptions.Multiline | RegexOptions.Singleline);
-                string stint = reg.Match(text).Value.Trim();
-                if (!string.IsNullOrWhiteSpace(stint))
+                string number = reg.Match(text).Value.Trim();
+                if (!string.IsNullOrWhiteSpace(number))
                 {
-                    if (stint.StartsWith(".")) stint = "0" + stint;
-                    return Decimal.TryParse(stint, out my);
+                    if (number.StartsWith(".")) number = "0" + number;
+                    return Decimal.TryParse(number, out my);
                 }
                 else
                     return false;
