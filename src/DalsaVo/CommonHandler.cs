@@ -86,7 +86,7 @@ namespace DalsaVo
         if (string.IsNullOrEmpty(str))
             return false;
         else
-            return str.Length > length ? true : false;
+            return str.Length > length;
     }
     
     public static readonly string RegularLettersError="输入文字过于简单！特殊字符与数字或文字组合方可通过……";
@@ -224,7 +224,7 @@ namespace DalsaVo
         if (data != null && data.Length > 3 && startIndex <= data.Length - 4)
         {
             //第1位 向十进制转换，最大为F转换成4位为15*16*16*16，然后加其它3位，最大为156 8710 4000，最接近40位二进制1111 1111 1111，15次方*8次方=30次方=40位二进制，其余10位二进制正好为14次方
-            long ss = (long)((data[startIndex] * (long)((long)0x100000000)) + (data[startIndex + 1] << 16) + (data[startIndex + 2] << 8) + data[startIndex + 3]);
+            long ss = (data[startIndex] * 0x100000000) + (data[startIndex + 1] << 16) + (data[startIndex + 2] << 8) + data[startIndex + 3];
             if (data[startIndex] == 0xFF && data[startIndex + 1] == 0XFF && data[startIndex + 2] == 0XFF && data[startIndex + 3] == 0XFF)
                 return 0;
             else
@@ -245,7 +245,7 @@ namespace DalsaVo
         if (data != null && data.Length > 4 && startIndex <= data.Length - 5)
         {
             //第1位 向十进制转换，最大为F转换成4位为15*16*16*16，然后加其它3位，最大为156 8710 4000，最接近40位二进制1111 1111 1111，15次方*8次方=30次方=40位二进制，其余10位二进制正好为14次方
-            long ss = (long)((data[startIndex] * (long)((long)0x100000000)) + ((long)data[startIndex + 1] << 24) + (data[startIndex + 2] << 16) + (data[startIndex + 3] << 8) + data[startIndex + 4]);
+            long ss = (data[startIndex] * 0x100000000) + ((long)data[startIndex + 1] << 24) + (data[startIndex + 2] << 16) + (data[startIndex + 3] << 8) + data[startIndex + 4];
             if (data[startIndex] == 0xFF && data[startIndex + 1] == 0XFF && data[startIndex + 2] == 0XFF && data[startIndex + 3] == 0XFF && data[startIndex + 4] == 0XFF)
                 return 0;
             else

@@ -65,7 +65,7 @@ namespace DalsaVo
 
         public static void Info(object message)
         {
-            if ((int)logLevel <= (int)LogLevel.Info)
+            if (logLevel <= LogLevel.Info)
                 LogFactory.CreateLogger().Info(message.ToString());
         }
 
@@ -80,7 +80,7 @@ namespace DalsaVo
 
         public static void Warning(object message)
         {
-            if ((int)logLevel <= (int)LogLevel.Warning)
+            if (logLevel <= LogLevel.Warning)
                 LogFactory.CreateLogger().Warning(message.ToString());
         }
 
@@ -95,7 +95,7 @@ namespace DalsaVo
 
         public static void Error(object message)
         {
-            if ((int)logLevel <= (int)LogLevel.Error)
+            if (logLevel <= LogLevel.Error)
                 LogFactory.CreateLogger().Error(message.ToString());
         }
 
@@ -110,7 +110,7 @@ namespace DalsaVo
 
         public static void Fatal(object message)
         {
-            if ((int)logLevel <= (int)LogLevel.Fatal)
+            if (logLevel <= LogLevel.Fatal)
                 LogFactory.CreateLogger().Fatal(message.ToString());
         }
 
@@ -125,7 +125,7 @@ namespace DalsaVo
 
         public static void Exception(Exception ex)
         {
-            if ((int)logLevel <= (int)LogLevel.Exception)
+            if (logLevel <= LogLevel.Exception)
                 LogFactory.CreateLogger().Exception(ex);
         }
 

@@ -13,9 +13,6 @@ public partial class PinYinConverter
     private static string[] otherPinYin; //特殊处理的汉字的拼音
     private static readonly string[] CustomChinese;
     private static readonly string[] CustomPinYin;
-    public PinYinConverter()
-    {
-    }
 
 
     /// <summary>

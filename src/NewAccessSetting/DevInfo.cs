@@ -41,7 +41,7 @@ namespace NewAccessSetting
         {
             // Only 1 means automatic; any other value is read as a fixed address. The data must
             // hold at least 15 bytes.
-            autoIp = (data[0] == 1) ? true : false;
+            autoIp = data[0] == 1;
             ip = toIp(data, 1);
             netmask = toIp(data, 5);
             gateway = toIp(data, 9);

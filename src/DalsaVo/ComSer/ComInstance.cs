@@ -202,8 +202,7 @@ namespace DalsaVo.ComSer
 
                     // Blocks up to packageTimeout ms. A reply and a timeout both return the same
                     // way.
-                    if (_signal.WaitOne(package.packageTimeout, true))
-                    { }
+                    _signal.WaitOne(package.packageTimeout, true);
 
                 }
                 catch (Exception ex)

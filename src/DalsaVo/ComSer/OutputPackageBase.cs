@@ -41,7 +41,7 @@ namespace DalsaVo.ComSer
             if (data != null && data.Length > 3 && startIndex <= data.Length - 4)
             {
                 UInt32 value = ((UInt32)data[startIndex] << 24) + ((UInt32)data[startIndex + 1] << 16) + ((UInt32)data[startIndex + 2] << 8) + data[startIndex + 3];
-                if (value == 0xffffffff)
+                if (value == UInt32.MaxValue)
                     return 0;
                 return value;
             }

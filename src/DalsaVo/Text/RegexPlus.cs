@@ -12,7 +12,7 @@ namespace DalsaVo.Text
             s = s.Replace(" ", "");
             byte[] buffer = new byte[s.Length / 2];
             for (int i = 0; i < s.Length; i += 2)
-                buffer[i / 2] = (byte)Convert.ToByte(s.Substring(i, 2), 16);
+                buffer[i / 2] = Convert.ToByte(s.Substring(i, 2), 16);
             return buffer;
         }
 
@@ -136,9 +136,8 @@ namespace DalsaVo.Text
         public static string getRegexData(string desStr, string srcStr)
         {
             if (string.IsNullOrEmpty(desStr)) throw new ArgumentException("参数不能为空");
-            Regex reg = new Regex(string.Format("{0}", desStr), RegexOptions.IgnoreCase | RegexOptions.Multiline | RegexOptions.Singleline);
-            string number = reg.Match(srcStr).Value.Trim();
-            return number;
+            Regex reg = new Regex(desStr, RegexOptions.IgnoreCase | RegexOptions.Multiline | RegexOptions.Singleline);
+            return reg.Match(srcStr).Value.Trim();
         }
 
         public static List<string> getRegexParms(string srcStr)
