@@ -173,7 +173,7 @@ namespace DalsaVo
         if (data.Length >= startIndex + 6)
         {
 
-            string ss = string.Format("20{0}{1}{2}{3}{4}{5}",
+            string digits = string.Format("20{0}{1}{2}{3}{4}{5}",
                 data[startIndex].ToString("X").PadLeft(2, '0'),
                 data[startIndex + 1].ToString("X").PadLeft(2, '0'),
                 data[startIndex + 2].ToString("X").PadLeft(2, '0'),
@@ -183,7 +183,7 @@ namespace DalsaVo
             try
             {
                 // The year byte is an offset from 2000, as setDateTime writes it.
-                return DateTime.ParseExact(ss, standerTime, CultureInfo.InvariantCulture);
+                return DateTime.ParseExact(digits, standerTime, CultureInfo.InvariantCulture);
             }
             catch
             {
@@ -204,12 +204,12 @@ namespace DalsaVo
     {
         if (data != null && data.Length > 3 && startIndex <= data.Length - 4)
         {
-            uint ss = (uint)((data[startIndex] << 24) + (data[startIndex + 1] << 16) + (data[startIndex + 2] << 8) + (data[startIndex + 3]));
+            uint value = (uint)((data[startIndex] << 24) + (data[startIndex + 1] << 16) + (data[startIndex + 2] << 8) + (data[startIndex + 3]));
             // All 0xFF marks an empty field and maps to 0.
-            if (ss == UInt32.MaxValue)
+            if (value == UInt32.MaxValue)
                 return 0;
             else
-                return ss;
+                return value;
         }
         return 0;
     }
@@ -224,11 +224,11 @@ namespace DalsaVo
         if (data != null && data.Length > 3 && startIndex <= data.Length - 4)
         {
             //第1位 向十进制转换，最大为F转换成4位为15*16*16*16，然后加其它3位，最大为156 8710 4000，最接近40位二进制1111 1111 1111，15次方*8次方=30次方=40位二进制，其余10位二进制正好为14次方
-            long ss = (data[startIndex] * 0x100000000) + (data[startIndex + 1] << 16) + (data[startIndex + 2] << 8) + data[startIndex + 3];
+            long cardId = (data[startIndex] * 0x100000000) + (data[startIndex + 1] << 16) + (data[startIndex + 2] << 8) + data[startIndex + 3];
             if (data[startIndex] == 0xFF && data[startIndex + 1] == 0XFF && data[startIndex + 2] == 0XFF && data[startIndex + 3] == 0XFF)
                 return 0;
             else
-                return ss;
+                return cardId;
         }
         return 0;
     }
@@ -245,11 +245,11 @@ namespace DalsaVo
         if (data != null && data.Length > 4 && startIndex <= data.Length - 5)
         {
             //第1位 向十进制转换，最大为F转换成4位为15*16*16*16，然后加其它3位，最大为156 8710 4000，最接近40位二进制1111 1111 1111，15次方*8次方=30次方=40位二进制，其余10位二进制正好为14次方
-            long ss = (data[startIndex] * 0x100000000) + ((long)data[startIndex + 1] << 24) + (data[startIndex + 2] << 16) + (data[startIndex + 3] << 8) + data[startIndex + 4];
+            long cardId = (data[startIndex] * 0x100000000) + ((long)data[startIndex + 1] << 24) + (data[startIndex + 2] << 16) + (data[startIndex + 3] << 8) + data[startIndex + 4];
             if (data[startIndex] == 0xFF && data[startIndex + 1] == 0XFF && data[startIndex + 2] == 0XFF && data[startIndex + 3] == 0XFF && data[startIndex + 4] == 0XFF)
                 return 0;
             else
-                return ss;
+                return cardId;
         }
         return 0;
     }

@@ -62,7 +62,7 @@ namespace DalsaVo.HttpServer
 
                 Logger.Info("start_server_success", url);
 
-                listener.BeginGetContext(new AsyncCallback(Result), null);
+                listener.BeginGetContext(new AsyncCallback(onGetContext), null);
             }
             catch (Exception ex)
             {
@@ -74,11 +74,11 @@ namespace DalsaVo.HttpServer
 
         }
 
-        private void Result(IAsyncResult ar)
+        private void onGetContext(IAsyncResult ar)
         {
             try
             {
-                listener.BeginGetContext(new AsyncCallback(Result), null);
+                listener.BeginGetContext(new AsyncCallback(onGetContext), null);
                 var context = listener.EndGetContext(ar);
 
                 ThreadPool.QueueUserWorkItem((s) => { HandleRequest(s); }, context);
