@@ -132,7 +132,9 @@ namespace DalsaVo.Tests
         {
             var settings = new Settings();
             settings.init(file);
-            string machineCode = PCSystem.GetMNum();
+            // A fixed code of GetMNum's shape: its random tail would let a wrong key's output pass
+            // the padding check now and then.
+            string machineCode = "0123456789ABCDEF01234567123456";
             string wrongCode = PCSystem.EnText("another machine", "salt", 9999);
 
             Assert.Equal("未注册", settings.register("salt", machineCode, ""));
